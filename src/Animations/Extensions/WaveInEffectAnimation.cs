@@ -1,0 +1,27 @@
+using Sytazo.Paint.Animation.Effects.Shaders.Transition;
+
+namespace Sytazo.Paint.Animation.Effects.Animations.Extensions;
+
+/// <summary>
+/// 波纹特效进入动画
+/// </summary>
+public class WaveInEffectAnimation : WaveEffectAnimation
+{
+    internal WaveInEffectAnimation()
+    {
+        Initialize();
+    }
+
+    /// <inheritdoc />
+    public WaveInEffectAnimation(UIElement owner) : base(owner)
+    {
+        Initialize();
+    }
+
+    private void Initialize()
+    {
+        // Progress runs from 1 down to 0; the Out class keeps the base values.
+        StartProgress = 1;
+        EndProgress = 0;
+    }
+}
