@@ -12,6 +12,7 @@ using Sytazo.Storage;
 using Sytazo.Storage.Standard;
 using TimeSpan = System.TimeSpan;
 using Uri = Sytazo.Storage.Standard.Uri;
+using IAnimation = Sytazo.Paint.Framework.Animations.IAnimation;
 
 namespace Sytazo.Paint.Animation.Effects.Animations
 {

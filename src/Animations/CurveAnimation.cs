@@ -16,6 +16,16 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         public PointCollection Points { get; private set; }
         public BezierInfos Beziers { get; set; }
 
+        internal CurveAnimation()
+        {
+            Initialize();
+        }
+
+        public CurveAnimation(UIElement owner) : base(owner)
+        {
+            Initialize();
+        }
+
         protected override void InitializeStoryboard()
         {
             UpdatePath();

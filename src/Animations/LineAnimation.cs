@@ -12,6 +12,16 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
         bool IAnimationAnnotation.IsSupportPreview { get; }
 
+        internal LineAnimation()
+        {
+            Initialize();
+        }
+
+        public LineAnimation(UIElement owner) : base(owner)
+        {
+            Initialize();
+        }
+
         public Point StartPoint
         {
             get { return _startPoint; }

@@ -17,7 +17,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         private BitmapImage _starImage;
         private Brush _oldOpacityMask;
 
-        public Storage.Standard.Size StartSize
+        public Sytazo.Storage.Standard.Size StartSize
         {
             get { return _start; }
             set
@@ -26,7 +26,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                 OnPropertyChanged("StartSize");
             }
         }
-        public Storage.Standard.Size EndSize
+        public Sytazo.Storage.Standard.Size EndSize
         {
             get { return _end; }
             set
@@ -35,7 +35,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                 OnPropertyChanged("EndSize");
             }
         }
-        public Storage.Standard.Size StarSize { get; private set; }
+        public Sytazo.Storage.Standard.Size StarSize { get; private set; }
 
         internal StarAnimation()
         {

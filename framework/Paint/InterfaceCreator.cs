@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+
+namespace Sytazo.Paint.Framework
+{
+    public static class InterfaceCreator
+    {
+        private static readonly ConcurrentDictionary<Type, object> Instances = new ConcurrentDictionary<Type, object>();
+
+        /// <summary>
+        /// The one instance, made on first use, of the single concrete class with a public
+        /// parameterless constructor that implements T in the loaded assemblies.
+        /// </summary>
+        public static T GetInterfaceInstance<T>()
+        {
+            return (T)Instances.GetOrAdd(typeof(T), type =>
+            {
+                var implementations = AppDomain.CurrentDomain.GetAssemblies()
+                    .Where(assembly => !assembly.IsDynamic)
+                    .SelectMany(assembly => assembly.GetTypes())
+                    .Where(t => type.IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
+                    .ToList();
+                if (implementations.Count != 1)
+                    throw new InvalidOperationException($"Expected one class implementing {type.FullName}, found {implementations.Count}.");
+                return Activator.CreateInstance(implementations[0]);
+            });
+        }
+    }
+}

@@ -1,0 +1,21 @@
+// Stand-in: the project's pixel shader for this effect is a GPU renderer that can't be
+// compiled here. This class is a plain stand-in for it: it keeps the effect's properties so
+// the animations run, and draws with the base's pass-through shader.
+
+using Microsoft.Xaml.Behaviors.Media;
+
+namespace Sytazo.Paint.Animation.Effects.Shaders.Transition
+{
+    /// <summary>
+    /// Dissolves from the old image to the new one in random specks.
+    /// </summary>
+    public class DissolveTransitionEffect : TransitionEffect
+    {
+        /// <summary>
+        /// Creates the effect with its default values.
+        /// </summary>
+        public DissolveTransitionEffect()
+        {
+        }
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in: the real FadeTransitionEffect is a GPU pixel shader from the Blend SDK
+// (Microsoft.Expression.Effects), a package not served here. This class keeps the effect's
+// properties so the library's code runs, and draws with the base's pass-through shader (a
+// renderer is not rebuilt).
+
+using Microsoft.Xaml.Behaviors.Media;
+
+namespace Microsoft.Expression.Media.Effects
+{
+    /// <summary>
+    /// Cross-fades from the old image to the new one.
+    /// </summary>
+    public class FadeTransitionEffect : TransitionEffect
+    {
+        /// <summary>
+        /// Creates the effect with its default values.
+        /// </summary>
+        public FadeTransitionEffect()
+        {
+        }
+    }
+}
