@@ -38,6 +38,15 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             return base.GetSaveInfoData();
         }
 
+        protected override void SetSaveInfoData(Framework.Animations.AnimationSaveInfo saveInfo)
+        {
+            // Points and Beziers are rebuilt from the loaded path, as PolylineAnimation does, so
+            // the next UpdatePath keeps that path.
+            base.SetSaveInfoData(saveInfo);
+            Beziers = new BezierInfos();
+            Points = new PointCollection(Path.GetBezierPoints(Beziers));
+        }
+
         private void Initialize()
         {
             Points = new PointCollection();

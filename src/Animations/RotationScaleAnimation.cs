@@ -108,7 +108,6 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                 StartAngle = 0,
                 EndAngle = 720,
                 Duration = Duration,
-                RotationCenter = RotationAnimation.TransformPointOwnerToBoard(Center),
                 AccelerationRatio = AccelerationRatio,
                 DecelerationRatio = DecelerationRatio,
             };
@@ -117,6 +116,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             {
                 ScaleAnimation.Owner = owner;
                 RotationAnimation.Owner = owner;
+                // The rotation centre needs the child's owner to convert it to board coordinates.
+                RotationAnimation.RotationCenter = RotationAnimation.TransformPointOwnerToBoard(Center);
             }
 
             // Clearing first keeps exactly these two children.
