@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
+using System.Reflection;
 
 namespace Sytazo.Paint.Framework
 {
@@ -18,13 +19,28 @@ namespace Sytazo.Paint.Framework
             {
                 var implementations = AppDomain.CurrentDomain.GetAssemblies()
                     .Where(assembly => !assembly.IsDynamic)
-                    .SelectMany(assembly => assembly.GetTypes())
+                    .SelectMany(GetLoadableTypes)
                     .Where(t => type.IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
                     .ToList();
                 if (implementations.Count != 1)
                     throw new InvalidOperationException($"Expected one class implementing {type.FullName}, found {implementations.Count}.");
                 return Activator.CreateInstance(implementations[0]);
             });
+        }
+
+        /// <summary>
+        /// The assembly's types, less those that can't be loaded.
+        /// </summary>
+        private static Type[] GetLoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(type => type != null).ToArray();
+            }
         }
     }
 }

@@ -12,11 +12,5 @@ namespace Microsoft.Expression.Media.Effects
     /// </summary>
     public class FadeTransitionEffect : TransitionEffect
     {
-        /// <summary>
-        /// Creates the effect with its default values.
-        /// </summary>
-        public FadeTransitionEffect()
-        {
-        }
     }
 }

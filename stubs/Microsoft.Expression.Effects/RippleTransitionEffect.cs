@@ -12,11 +12,5 @@ namespace Microsoft.Expression.Media.Effects
     /// </summary>
     public class RippleTransitionEffect : TransitionEffect
     {
-        /// <summary>
-        /// Creates the effect with its default values.
-        /// </summary>
-        public RippleTransitionEffect()
-        {
-        }
     }
 }

@@ -11,11 +11,5 @@ namespace Sytazo.Paint.Animation.Effects.Shaders.Transition
     /// </summary>
     public class DissolveTransitionEffect : TransitionEffect
     {
-        /// <summary>
-        /// Creates the effect with its default values.
-        /// </summary>
-        public DissolveTransitionEffect()
-        {
-        }
     }
 }

@@ -13,13 +13,6 @@ namespace Sytazo.Paint.Animation.Effects.Shaders.Transition
     public class DownfallTransitionEffect : TransitionEffect
     {
         /// <summary>
-        /// Creates the effect with no padding.
-        /// </summary>
-        public DownfallTransitionEffect()
-        {
-        }
-
-        /// <summary>
         /// Grows the area the effect renders into beyond the element's bounds, in pixels.
         /// </summary>
         /// <param name="padding">The extra space on each side.</param>

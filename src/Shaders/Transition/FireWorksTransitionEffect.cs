@@ -13,13 +13,6 @@ namespace Sytazo.Paint.Animation.Effects.Shaders.Transition
     public class FireWorksTransitionEffect : TransitionEffect
     {
         /// <summary>
-        /// Creates the effect with no padding.
-        /// </summary>
-        public FireWorksTransitionEffect()
-        {
-        }
-
-        /// <summary>
         /// Grows the area the effect renders into beyond the element's bounds, in pixels.
         /// </summary>
         /// <param name="padding">The extra space on each side.</param>

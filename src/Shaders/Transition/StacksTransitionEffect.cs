@@ -12,11 +12,5 @@ namespace Sytazo.Paint.Animation.Effects.Shaders.Transition
     /// </summary>
     public class StacksTransitionEffect : TransitionEffect
     {
-        /// <summary>
-        /// Creates the effect with its default values.
-        /// </summary>
-        public StacksTransitionEffect()
-        {
-        }
     }
 }
