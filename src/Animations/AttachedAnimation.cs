@@ -23,6 +23,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
         private bool _isAnimating;
 
+        private bool _isWithoutAudio;
+
         protected abstract void OnRendering(DrawingContext drawingContext, System.Windows.Size size);
 
         /// <summary>
@@ -107,7 +109,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
         public override void Begin()
         {
-            Begin(true);
+            Begin(!_isWithoutAudio);
         }
         
         private void Begin(bool isNeedAudio)
@@ -133,6 +135,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         /// </summary>
         public override void Stop()
         {
+            // Audio is stopped even when nothing is animating.
+            StopAudio();
             // Stop when not animating does nothing, so Completed is not raised a second time.
             if (!_isAnimating)
                 return;
@@ -144,7 +148,16 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
         public override void BeginWithoutAudio()
         {
-            Begin(false);
+            // Runs the subclass's Begin setup too; only PlayAudio is left out.
+            _isWithoutAudio = true;
+            try
+            {
+                Begin();
+            }
+            finally
+            {
+                _isWithoutAudio = false;
+            }
         }
 
         protected override void OnCompleted()

@@ -15,7 +15,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
     /// <summary>
     /// 组合动画
     /// </summary>
-    public class ComposedAnimation : Animation
+    public abstract class ComposedAnimation : Animation
     {
         private bool _isAnimating;
         private readonly List<IAnimation> _playingList = new List<IAnimation>();

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using Sytazo.Paint.Animation.Storage;
 using Sytazo.Paint.Framework.Animations;
@@ -63,10 +64,11 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         {
             base.OnPropertyChanged(sender, e);
 
-            // The scale centre stays in owner coordinates.
-            ScaleAnimation.ScaleCenter = Center;
-            // The rotation centre is converted to board coordinates.
-            RotationAnimation.RotationCenter = RotationAnimation.TransformPointOwnerToBoard(Center);
+            // The scale applies after the element's placement, so its centre is converted to board
+            // coordinates.
+            ScaleAnimation.ScaleCenter = RotationAnimation.TransformPointOwnerToBoard(Center);
+            // The rotation centre stays relative to the owner; RotationAnimation converts it.
+            RotationAnimation.RotationCenter = Center;
         }
 
         protected override AnimationSaveInfo GetSaveInfoData()
@@ -88,6 +90,9 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
             // The base restores the children after Center and Effect are set.
             base.SetSaveInfoData(saveInfo);
+            // The restored children replace the ones built in Initialize.
+            ScaleAnimation = Children.OfType<ScaleAnimation>().FirstOrDefault();
+            RotationAnimation = Children.OfType<RotationAnimation>().FirstOrDefault();
         }
 
         private void Initialize(UIElement owner)
@@ -116,8 +121,9 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             {
                 ScaleAnimation.Owner = owner;
                 RotationAnimation.Owner = owner;
-                // The rotation centre needs the child's owner to convert it to board coordinates.
-                RotationAnimation.RotationCenter = RotationAnimation.TransformPointOwnerToBoard(Center);
+                // The scale centre needs the child's owner to convert it to board coordinates.
+                ScaleAnimation.ScaleCenter = RotationAnimation.TransformPointOwnerToBoard(Center);
+                RotationAnimation.RotationCenter = Center;
             }
 
             // Clearing first keeps exactly these two children.

@@ -45,6 +45,9 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             _slide = owner;
             RegisterAnimationEvents(owner.Elements);
             LoadAllElementsAnimations();
+            // Animations the elements already hold are merged too, as when the slide loads, so a
+            // slide that loaded before the extension was made still lists them.
+            owner.Elements.ForEach(LoadElementAnimations);
             // Removing before adding keeps a handler from being attached twice if the extension is
             // attached again.
             owner.SlideLoaded -= OnSlideLoaded;

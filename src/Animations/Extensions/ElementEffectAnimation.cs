@@ -5,7 +5,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions;
 /// <summary>
 /// 具有自定义着色器特效的可视动画对象
 /// </summary>
-public class ElementEffectAnimation : EffectAnimation
+public abstract class ElementEffectAnimation : EffectAnimation
 {
     protected ElementEffectAnimation(UIElement owner) : base(owner)
     {

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Media.Animation;
 using Sytazo.Paint.Framework;
 using Sytazo.Paint.Framework.Animations;
@@ -123,6 +124,14 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
             // animation reach the sub-animations.
             SetDuration();
             SetEasingFunction();
+        }
+
+        protected override void SetSaveInfoData(AnimationSaveInfo saveInfo)
+        {
+            base.SetSaveInfoData(saveInfo);
+            // The restored children replace the ones built in Initialize.
+            _diagonalWipeInAnimation = Children.OfType<DiagonalWipeInAnimation>().FirstOrDefault();
+            _dropAnimation = Children.OfType<DropAnimation>().FirstOrDefault();
         }
 
         #endregion
