@@ -23,6 +23,12 @@ namespace Sytazo.Paint.Framework
         private readonly Dictionary<Type, object> _settings = new Dictionary<Type, object>();
         private Point _location;
 
+        /// <summary>
+        /// The last arranged size. WPF reports RenderSize as 0x0 while the element is collapsed,
+        /// so Bounds and the placement use this one and don't change then.
+        /// </summary>
+        private Size _size;
+
         public Element()
         {
             Extensions = new ExtensionCollection<Element>(this);
@@ -75,7 +81,7 @@ namespace Sytazo.Paint.Framework
         /// <summary>
         /// The element's box on the slide before rotation and Transform.
         /// </summary>
-        public Rect Bounds => new Rect(_location, RenderSize);
+        public Rect Bounds => new Rect(_location, _size);
 
         /// <summary>
         /// The axis-aligned box on the slide of Bounds after rotation and Transform.
@@ -85,7 +91,7 @@ namespace Sytazo.Paint.Framework
             Matrix matrix = _translate.Value;
             matrix.Append(_rotate.Value);
             matrix.Append(_transform.Value);
-            return Rect.Transform(new Rect(RenderSize), matrix);
+            return Rect.Transform(new Rect(_size), matrix);
         }
 
         /// <summary>
@@ -112,6 +118,7 @@ namespace Sytazo.Paint.Framework
         protected override void OnRenderSizeChanged(SizeChangedInfo sizeInfo)
         {
             base.OnRenderSizeChanged(sizeInfo);
+            _size = sizeInfo.NewSize;
             UpdatePlacement();
             OnPropertyChanged(nameof(Bounds));
         }
@@ -120,8 +127,8 @@ namespace Sytazo.Paint.Framework
         {
             _translate.X = _location.X;
             _translate.Y = _location.Y;
-            _rotate.CenterX = _location.X + RenderSize.Width / 2;
-            _rotate.CenterY = _location.Y + RenderSize.Height / 2;
+            _rotate.CenterX = _location.X + _size.Width / 2;
+            _rotate.CenterY = _location.Y + _size.Height / 2;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

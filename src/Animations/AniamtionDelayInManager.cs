@@ -6,7 +6,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 {
     /// <summary>
     /// Keeps an owner hidden for a delay, then shows it. A single Hidden keyframe is held for the
-    /// given duration, and Completed then makes the owner Visible.
+    /// given duration, and Completed then makes the owner Visible, unless its own run has
+    /// collapsed it.
     /// </summary>
     internal class AniamtionDelayInManager
     {
@@ -51,8 +52,9 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
         public void OnCompleted()
         {
-            // Nothing to show until GetDelayInAniamtion has set an owner.
-            if (_ower == null) return;
+            // Nothing to show until GetDelayInAniamtion has set an owner. An owner collapsed by its
+            // run (a by-paragraph wipe under its part masks) stays so until that run restores it.
+            if (_ower == null || Equals(_ower.ReadLocalValue(UIElement.VisibilityProperty), Visibility.Collapsed)) return;
             _ower.BeginAnimation(UIElement.VisibilityProperty, null);
             _ower.Visibility = Visibility.Visible;
         }
