@@ -63,9 +63,13 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         protected override void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             base.OnPropertyChanged(sender, e);
+            ApplyCenter();
+        }
 
+        private void ApplyCenter()
+        {
             // The scale applies after the element's placement, so its centre is converted to board
-            // coordinates.
+            // coordinates; this needs the children's owner.
             ScaleAnimation.ScaleCenter = RotationAnimation.TransformPointOwnerToBoard(Center);
             // The rotation centre stays relative to the owner; RotationAnimation converts it.
             RotationAnimation.RotationCenter = Center;
@@ -121,9 +125,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             {
                 ScaleAnimation.Owner = owner;
                 RotationAnimation.Owner = owner;
-                // The scale centre needs the child's owner to convert it to board coordinates.
-                ScaleAnimation.ScaleCenter = RotationAnimation.TransformPointOwnerToBoard(Center);
-                RotationAnimation.RotationCenter = Center;
+                ApplyCenter();
             }
 
             // Clearing first keeps exactly these two children.
