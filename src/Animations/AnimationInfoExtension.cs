@@ -92,7 +92,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                     return;
                 }
                 _category = value;
-                RaisePropertyChanged("AnimationType");
+                RaisePropertyChanged(nameof(AnimationCategory));
             }
         }
 

@@ -28,6 +28,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
         private IList<Rectangle> _partOpacityMask = new List<Rectangle>();
 
+        private readonly System.ComponentModel.PropertyChangedEventHandler _elementPropertyChanged;
+
         public AnimationPartialOpacityMaskAdorner([NotNull] Element adornedElement, [NotNull] Slide slide,ElementPartialData elementPartial) : base(slide)
         {
             if (slide == null)
@@ -42,7 +44,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
             // Masks are re-placed only when the element moves, resizes or rotates. Other property
             // changes leave them where they are.
-            this._element.PropertyChanged += (sender, args) =>
+            this._element.PropertyChanged += _elementPropertyChanged = (sender, args) =>
             {
                 if (args.PropertyName == nameof(Element.Bounds) || args.PropertyName == nameof(Element.Rotation))
                 {
@@ -64,6 +66,18 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         }
 
                      
+
+        protected override void OnVisualParentChanged(DependencyObject oldParent)
+        {
+            base.OnVisualParentChanged(oldParent);
+            // The masks follow the element only while they are on a layer, so once removed they
+            // are neither updated nor kept alive by the element.
+            this._element.PropertyChanged -= _elementPropertyChanged;
+            if (VisualParent != null)
+            {
+                this._element.PropertyChanged += _elementPropertyChanged;
+            }
+        }
 
         /// <summary>
         /// 创建实现效果的遮罩

@@ -124,7 +124,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             };
 
             // Keep the owner's own mask so OnCompleted can put it back.
-            _oldMaskBrush = Owner.OpacityMask;
+            if (!IsAnimating)
+                _oldMaskBrush = Owner.OpacityMask;
             Owner.OpacityMask = transparentMask;
 
             double totalSec = Duration.TotalSeconds;

@@ -132,7 +132,11 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                 p.Stop();
             }
 
-            OnCompleted();
+            // A stopped child raises Completed, and the last one already completes this run.
+            if (_isAnimating)
+            {
+                OnCompleted();
+            }
         }
 
         public override void BeginWithoutAudio()

@@ -121,6 +121,12 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             _isAnimating = false;
         }
 
+        /// <summary>
+        /// True from Begin until the run completes or is stopped. A Begin during a run finds the
+        /// owner's state already replaced by that run, so subclasses keep what they recorded before.
+        /// </summary>
+        protected bool IsAnimating => _isAnimating;
+
         private void Initialize()
         {
             // With FillBehavior.Stop, animated properties return to their base values when the
@@ -195,10 +201,10 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         private void StartCompletedTimer()
         {
             _completedTimer.Stop();
-            // For example, delay 0, begin 500 ms, duration 2 s and 3 repeats give 6.501 s. The
-            // cast to long drops fractional repeats, so 1.5 counts as 1.
+            // For example, delay 0, begin 500 ms, duration 2 s and 3 repeats give 6.501 s, and
+            // 1.5 repeats give 3.501 s.
             _completedTimer.Interval = this.DelayTime + this.BeginTime +
-                                       new TimeSpan(Duration.Ticks * (long) RepeatBehavior) +
+                                       new TimeSpan((long) (Duration.Ticks * RepeatBehavior)) +
                                        TimeSpan.FromMilliseconds(1);
             _completedTimer.Tick -= CompletedTimerOnTick;
             _completedTimer.Tick += CompletedTimerOnTick;

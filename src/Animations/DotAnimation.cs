@@ -83,7 +83,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             }};
             
             // The previous mask is kept so OnCompleted can restore it.
-            _oldOpacityMask = Owner.OpacityMask;
+            if (!IsAnimating)
+                _oldOpacityMask = Owner.OpacityMask;
             Owner.OpacityMask = brush;
 
             // Animating the Viewbox zooms each tile. The 3-by-3 box around the square shows it as

@@ -117,7 +117,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             };
             
             // The previous mask is kept so OnCompleted can restore it.
-            _oldOpacityMask = Owner.OpacityMask;
+            if (!IsAnimating)
+                _oldOpacityMask = Owner.OpacityMask;
             Owner.OpacityMask = brush;
             
             var s0a = new DoubleAnimation

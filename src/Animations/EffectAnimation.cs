@@ -109,7 +109,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             }
 
             // Keep the element's own effect so OnCompleted can restore it.
-            _oldEffect = EffectElement.Effect;
+            if (!IsAnimating)
+                _oldEffect = EffectElement.Effect;
             EffectElement.Effect = TransitionEffect;
 
             var anim = new DoubleAnimation

@@ -39,7 +39,9 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                     // Particle positions are relative to the centre of the surface; Point is a
                     // struct, so this offset changes only the local copy, not the particle.
                     position.Offset(center.X, center.Y);
-                    drawingContext.DrawEllipse(p.ColorBrush, null, position, p.Size.Width, p.Size.Height);
+                    // A copy carries this particle's colour and opacity: the drawing keeps the brush
+                    // it is given, so the shared brush itself would show the last particle's values.
+                    drawingContext.DrawEllipse(_brush.Clone(), null, position, p.Size.Width, p.Size.Height);
                 }
             }
         }

@@ -76,7 +76,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         protected override void InitializeStoryboard()
         {
             // Keep the owner's own opacity so OnCompleted can restore it after the fade.
-            _oldOpacity = Owner.Opacity;
+            if (!IsAnimating)
+                _oldOpacity = Owner.Opacity;
 
             // The explicit From makes the fade start at StartOpacity whatever the current opacity
             // is.

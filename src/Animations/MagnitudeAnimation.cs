@@ -107,6 +107,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                     if (totalTime <= 1)
                     {
                         //数据怪异，暂时忽略
+                        base.SetSaveInfoData(saveInfo);
                         return;
                     }
 

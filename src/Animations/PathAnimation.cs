@@ -75,7 +75,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
             _oldLocation = element.Location;
 
-            _oldTransform = Owner.RenderTransform;
+            if (!IsAnimating)
+                _oldTransform = Owner.RenderTransform;
 
             // The translation is child 0 and the old transform child 1, matching the [0] in the
             // property paths. The offset is applied before the existing transform.

@@ -66,7 +66,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
         protected override void InitializeStoryboard()
         {
-            _oldTransform = Owner.RenderTransform;
+            if (!IsAnimating)
+                _oldTransform = Owner.RenderTransform;
 
             // RotateTransform needs a board position, so the owner-relative centre is shifted by
             // the bounds' top-left. For example, (50,50) with bounds at (100,200) gives (150,250).

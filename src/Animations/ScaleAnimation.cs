@@ -81,7 +81,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         {
             // Kept so OnCompleted can restore it. The group below wraps this transform instead of
             // discarding it.
-            _oldTransform = Owner.RenderTransform;
+            if (!IsAnimating)
+                _oldTransform = Owner.RenderTransform;
 
             ScaleTransform scaleTransform = new ScaleTransform
             {

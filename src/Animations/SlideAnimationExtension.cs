@@ -258,7 +258,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                 return;
             }
             _animations.Clear();
-            List<IAnimation> animations = _slide.Elements.SelectMany(e => e.GetAnimations()).ToList();
+            List<IAnimation> animations = _slide.Elements.SelectMany(e => e.GetAnimations()).Where(x => x != null).ToList();
             // Only animations whose ids appear in _orders are listed, in that order. If several
             // animations share an id, the first one found is used.
             foreach (string order in _orders)
@@ -285,7 +285,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
         private void UnloadElementAnimations(Element element)
         {
-            element.GetAnimations().ForEach(RemoveAnimationByOrder);
+            element.GetAnimations().Where(x => x != null).ForEach(RemoveAnimationByOrder);
         }
 
         /// <summary>

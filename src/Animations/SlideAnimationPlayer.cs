@@ -110,7 +110,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
             if (IsPlaying == false)
             {
-                _allAnimations = SlideExtensions.GetAnimations(this.Slide).ToList();
+                _allAnimations = SlideExtensions.GetAnimations(this.Slide).Where(x => !x.HasTriggerSource()).ToList();
                 this.IsPlaying = true;
             }
 

@@ -214,9 +214,11 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                 anim.Owner.Visibility = Visibility.Visible;
             }
 
-            for (var i = 0; i <= _playingIndex && i < _allAnimations.Count; i++)
+            // _playingIndex counts into the last Play's matches and stands one past the last one
+            // started, since Play sets it to the first match not yet played before counting.
+            for (var i = 0; i < _playingIndex && i < _satisfiedAnimations.Count; i++)
             {
-                var anim = _allAnimations[i];
+                var anim = _satisfiedAnimations[i];
                 if (anim is IAnimationState state)
                 {
                     state.BackToPreparingState();

@@ -39,6 +39,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
         internal StarAnimation()
         {
+            Initialize(null);
         }
 
         public StarAnimation(UIElement owner) : base(owner)
@@ -54,7 +55,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             var opacityBrush = new ImageBrush{ImageSource = _starImage, RelativeTransform = new ScaleTransform{CenterX = 0.5, CenterY = 0.5}};
 
             // The previous mask is kept so OnCompleted can put it back.
-            _oldOpacityMask = Owner.OpacityMask;
+            if (!IsAnimating)
+                _oldOpacityMask = Owner.OpacityMask;
             Owner.OpacityMask = opacityBrush;
 
             // The scale is a size divided by the image size. For example, EndSize 200 wide over a

@@ -81,9 +81,9 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             ApplyOrientation(brush);
 
             // The attached property keeps the mask from before the first wipe. It is recorded only
-            // while empty, so a wipe that starts before another completes doesn't record the wipe
-            // brush as the original.
-            if (GetOriginalOpacityMask(Owner) == null)
+            // while unset (a null mask is recorded too), so a wipe that starts before another
+            // completes doesn't record the wipe brush as the original.
+            if (Owner.ReadLocalValue(OriginalOpacityMaskProperty) == DependencyProperty.UnsetValue)
                 SetOriginalOpacityMask(Owner, Owner.OpacityMask);
 
             Owner.OpacityMask = brush;
@@ -130,7 +130,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             // Clearing the attached value after restoring lets the next wipe record the mask
             // afresh.
             Owner.OpacityMask = GetOriginalOpacityMask(Owner);
-            SetOriginalOpacityMask(Owner, null);
+            Owner.ClearValue(OriginalOpacityMaskProperty);
 
             base.OnCompleted();
         }

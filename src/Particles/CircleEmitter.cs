@@ -36,14 +36,14 @@ namespace Sytazo.Paint.Animation.Effects.Particles
                     distance = _random.NextDouble() * _radius;
                     break;
                 case CircleType.CentralInward:
-                    // Unit vector from the spawn point toward the centre. Each velocity component
-                    // is multiplied by it, so (2, 2) at angle 0 becomes (-2, 0).
+                    // Unit vector from the spawn point toward the centre. Each velocity component's
+                    // size is multiplied by it, so (2, 2) or (-2, 2) at angle 0 becomes (-2, 0).
                     var outX = -Math.Cos(angle) * distance;
                     var outY = -Math.Sin(angle) * distance;
                     var vector = new Vector(outX, outY);
                     vector.Normalize();
-                    particle.Velocity = new Vector(vector.X * particle.Velocity.X,
-                        vector.Y * particle.Velocity.Y);
+                    particle.Velocity = new Vector(vector.X * Math.Abs(particle.Velocity.X),
+                        vector.Y * Math.Abs(particle.Velocity.Y));
                     break;
             }
 

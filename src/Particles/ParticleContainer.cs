@@ -32,6 +32,16 @@ namespace Sytazo.Paint.Animation.Effects.Particles
             // 40 ms gives 25 ticks per second.
             _timer = new DispatcherTimer {Interval = TimeSpan.FromMilliseconds(40)};
             _timer.Tick += Timer_Tick;
+            // The timer ticks only while the container is in the visual tree; a running timer
+            // would keep it alive after removal.
+            Unloaded += (sender, e) => _timer.Stop();
+            Loaded += (sender, e) =>
+            {
+                if (_particleEngine != null)
+                {
+                    _timer.Start();
+                }
+            };
         }
 
         /// <summary>
@@ -41,8 +51,9 @@ namespace Sytazo.Paint.Animation.Effects.Particles
         {
             var nowTicks = Environment.TickCount;
             // Seconds since the cycle started, capped at 1, so each engine lives for one second.
-            // For example, 400 ms gives 0.4.
-            var threshold = (nowTicks - _startTicks) / 1000.0;
+            // For example, 400 ms gives 0.4. The difference is read unsigned, so it stays right
+            // once TickCount wraps to negative values.
+            var threshold = (uint) (nowTicks - _startTicks) / 1000.0;
             var time = Math.Min(1.0f, threshold);
             if (time >= 1)
             {

@@ -97,7 +97,8 @@ public class BounceAnimation : MagnitudeAnimation
 
         // Kept so OnCompleted can put it back, which means OnCompleted relies on this method
         // having run.
-        _oldTransform = Owner.RenderTransform;
+        if (!IsAnimating)
+            _oldTransform = Owner.RenderTransform;
 
         ScaleTransform scaleTransform = new ScaleTransform { CenterX = _initialRotationCenter.X, CenterY = _initialRotationCenter.Y };
         TranslateTransform translateTransform = new TranslateTransform();

@@ -109,7 +109,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
                     if (elementPartialData.Rect.Count > 0)
                     {
                         // 除去当前要素，因为要把遮罩组合放进来，当前要素无需存在了
-                        _oldVisibility = element.Visibility;
+                        if (!IsAnimating)
+                            _oldVisibility = element.Visibility;
                         element.Visibility = Visibility.Collapsed;
                         AnimationPartialOpacityMaskAdorner opacityMaskAdorner = new(element, slide, elementPartialData);
                         // 添加附加项

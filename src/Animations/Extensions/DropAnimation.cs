@@ -56,7 +56,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
         protected override void InitializeStoryboard()
         {
             // record old transform
-            _oldTransform = Owner.RenderTransform;
+            if (!IsAnimating)
+                _oldTransform = Owner.RenderTransform;
 
             // set new transform
             var translateTransform = new TranslateTransform();

@@ -137,7 +137,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
 
 			var scaleCenter = Geometry2D.Center(element.Bounds);
 
-			_oldTransform = Owner.RenderTransform;
+			if (!IsAnimating)
+				_oldTransform = Owner.RenderTransform;
 			var scaleTransform = new ScaleTransform {CenterX = scaleCenter.X, CenterY = scaleCenter.Y};
 			var transformGroup = new TransformGroup();
 			// The existing transform stays first so the pulse is applied on top of it. The

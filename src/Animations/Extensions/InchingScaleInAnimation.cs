@@ -43,8 +43,11 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
 			var scaleCenter = Geometry2D.Center(element.TransformedBounds());
 
 			// Saved here so OnCompleted can put back the state the element had before the effect.
-			_oldOpacity = Owner.Opacity;
-			_oldTransform = Owner.RenderTransform;
+			if (!IsAnimating)
+			{
+				_oldOpacity = Owner.Opacity;
+				_oldTransform = Owner.RenderTransform;
+			}
 			var scaleTransform = new ScaleTransform {CenterX = scaleCenter.X, CenterY = scaleCenter.Y};
 			var transformGroup = new TransformGroup();
 			// The existing transform stays first, and the property paths below reach the scale
@@ -72,7 +75,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
 
 			var frame0 = new SplineDoubleKeyFrame {KeyTime = KeyTime.FromTimeSpan(TimeSpan.FromSeconds(0)), Value = 0};
 			var frame2 = new SplineDoubleKeyFrame
-				{KeyTime = KeyTime.FromTimeSpan(TimeSpan.FromSeconds(oneSecond)), Value = 3, KeySpline = new KeySpline(0.66, 0.55, 1, -0.11)};
+				{KeyTime = KeyTime.FromTimeSpan(TimeSpan.FromSeconds(oneSecond)), Value = 3, KeySpline = new KeySpline(0.66, 0.55, 1, 0)};
 			// ScaleX and ScaleY share the same key frames, so the element scales evenly from 0 to
 			// 3.
 			scalingChangesInWhichWh.KeyFrames.Add(frame0);

@@ -123,7 +123,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
 			// twice the outline height if that is more. A height of 10 gives -30, and a height of
 			// 40 gives -80.
 			_jumpHeight = Math.Min(-30, -OwnerElement.Outline.GetExternalBounds(true).Height * 2);
-			_oldTransform = Owner.RenderTransform;
+			if (!IsAnimating)
+				_oldTransform = Owner.RenderTransform;
 			var skewTransform = new SkewTransform {CenterX = _initialCenter.X, CenterY = _initialCenter.Y};
 			// The scale is centred on the bottom edge of the bounds, so the squash keeps the
 			// element's base in place.
@@ -288,7 +289,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
 			// 5.
 			var animationTimes = (int) Math.Truncate(Duration.TotalSeconds);
 
-			if (animationTimes <= 3)
+			if (animationTimes < 2)
 			{
 				return 2;
 			}

@@ -28,7 +28,8 @@ public class ShakeAnimation : DirectAnimation {
         // The pivot is taken from the current bounds each time the storyboard is built, so a moved
         // or resized element shakes about its new centre.
         RotationCenter = Geometry2D.Center(element.Bounds);
-        _oldTransform = Owner.RenderTransform;
+        if (!IsAnimating)
+            _oldTransform = Owner.RenderTransform;
         var rotateTransform = new RotateTransform {
             CenterX = RotationCenter.X,
             CenterY = RotationCenter.Y

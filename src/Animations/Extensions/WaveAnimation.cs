@@ -38,7 +38,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
 
             _initialRotationCenter = Geometry2D.Center(ownerElement.Bounds);
             var ownerHeight = ownerElement.Bounds.Height;
-            _oldTransform = Owner.RenderTransform;
+            if (!IsAnimating)
+                _oldTransform = Owner.RenderTransform;
             var rotateTransform = new RotateTransform()
             {
                 CenterX = _initialRotationCenter.X,

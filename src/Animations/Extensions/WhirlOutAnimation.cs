@@ -35,7 +35,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
             }
 
             _initialCenter = Geometry2D.Center(ownerElement.Bounds);
-            _oldTransform = Owner.RenderTransform;
+            if (!IsAnimating)
+                _oldTransform = Owner.RenderTransform;
             var rotateTransform = new RotateTransform()
             {
                 CenterX = _initialCenter.X,
