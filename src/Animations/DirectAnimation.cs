@@ -36,7 +36,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         /// <summary>
         /// 延时时隐藏管理器
         /// </summary>
-        private AniamtionDelayInManager DelayInManager { get; } = new AniamtionDelayInManager();
+        private AnimationDelayInManager DelayInManager { get; } = new AnimationDelayInManager();
 
         /// <summary>
         /// 播放音频的定时器
@@ -77,7 +77,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             {
                 // 需要创建延时动画且还未创建过
                 _isDelayAnimationAdded = true;
-                AnimationStoryboard.Children.Add(DelayInManager.GetDelayInAniamtion(Owner, BeginTime));
+                AnimationStoryboard.Children.Add(DelayInManager.GetDelayInAnimation(Owner, BeginTime));
             }
 
             // The flag is set before starting, because Completed and the fallback timer only

@@ -92,12 +92,12 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         protected EffectAnimation()
         {
             // Goes through the setters so the defaults also raise change notifications.
-            Initilize();
+            Initialize();
         }
 
         protected EffectAnimation(UIElement owner) : base(owner)
         { 
-            Initilize();
+            Initialize();
         }
 
         protected override void InitializeStoryboard()
@@ -156,7 +156,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             base.SetSaveInfoData(saveInfo);
         }
 
-        private void Initilize() 
+        private void Initialize() 
         {
             StartProgress = _defaultStartProgress;
             EndProgress = _defaultEndProgress;

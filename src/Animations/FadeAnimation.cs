@@ -12,24 +12,24 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         /// </summary>
         public double StartOpacity 
         {
-            get => _startOpcaity;
+            get => _startOpacity;
             set 
             {
                 // Values are clamped to 0..1, so -0.3 becomes 0 and 1.4 becomes 1. A change is
                 // only raised when the incoming value differs from the stored one.
-                if (Math.Abs(_startOpcaity - value) > double.Epsilon)
+                if (Math.Abs(_startOpacity - value) > double.Epsilon)
                 {
                     if (value < 0)
                     {
-                        _startOpcaity = 0;
+                        _startOpacity = 0;
                     }
                     else if (value > 1)
                     {
-                        _startOpcaity = 1;
+                        _startOpacity = 1;
                     }
                     else
                     {
-                        _startOpcaity = value;
+                        _startOpacity = value;
                     }
                     OnPropertyChanged(nameof(StartOpacity));
                 }
@@ -42,31 +42,31 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         [AnimationProperty(AnimationProperty.Transparency)]
         public double EndOpacity 
         {
-            get => _endOpcaity;
+            get => _endOpacity;
             set 
             {
                 // Clamped to 0..1 in the same way as StartOpacity. The default is 1.
-                if (Math.Abs(_endOpcaity - value) > double.Epsilon)
+                if (Math.Abs(_endOpacity - value) > double.Epsilon)
                 {
                     if (value < 0)
                     {
-                        _endOpcaity = 0;
+                        _endOpacity = 0;
                     }
                     else if (value > 1)
                     {
-                        _endOpcaity = 1;
+                        _endOpacity = 1;
                     }
                     else
                     {
-                        _endOpcaity = value;
+                        _endOpacity = value;
                     }
                     OnPropertyChanged(nameof(EndOpacity));
                 }
             } 
         }
 
-        private double _startOpcaity = 0;
-        private double _endOpcaity = 1;
+        private double _startOpacity = 0;
+        private double _endOpacity = 1;
         private double _oldOpacity;
 
         internal FadeAnimation() { }

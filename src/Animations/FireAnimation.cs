@@ -14,7 +14,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
     {
         private bool _toPutOut;
         private TimeSpan _putOutTime;
-        private readonly BitmapPalette _pallette;
+        private readonly BitmapPalette _palette;
         private FireGenerator _fireGenerator;
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
         internal FireAnimation()
         {
-            _pallette = FireGenerator.SetupFirePalette();
+            _palette = FireGenerator.SetupFirePalette();
             DistributeTime();
             // Timing is recomputed on any property change, because Duration can change after
             // construction.
@@ -44,7 +44,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
         public FireAnimation(FrameworkElement owner) : base(owner)
         {
-            _pallette = FireGenerator.SetupFirePalette();
+            _palette = FireGenerator.SetupFirePalette();
             DistributeTime();
             PropertyChanged += (sender, e) => DistributeTime();
         }
@@ -67,7 +67,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             // the fire palette.
             var bitmapSource = BitmapSource.Create(_fireGenerator.Width, _fireGenerator.Height, FireGenerator.Dpi,
                 FireGenerator.Dpi,
-                PixelFormats.Indexed8, _pallette, _fireGenerator.FireData, _fireGenerator.Width);
+                PixelFormats.Indexed8, _palette, _fireGenerator.FireData, _fireGenerator.Width);
             drawingContext.DrawImage(bitmapSource, new Rect(0, 0, size.Width, size.Height));
         }
 

@@ -16,7 +16,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         private AnimationEffect _effect;
         private bool _toPutOut;
         private TimeSpan _putOutTime;
-        private readonly BitmapPalette _pallette;
+        private readonly BitmapPalette _palette;
         private FireGenerator _fireGenerator;
         private Brush _oldOpacityMask;
         /// <summary>
@@ -41,20 +41,20 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
         internal FireEraseAnimation()
         {
-            _pallette = FireGenerator.SetupFirePalette();
+            _palette = FireGenerator.SetupFirePalette();
             PropertyChanged += (sender, e) => DistributeTime();
             DistributeTime();
 
-            InitializeOpactiMask();
+            InitializeOpacityMask();
         }
 
         public FireEraseAnimation(FrameworkElement owner) : base(owner)
         {
-            _pallette = FireGenerator.SetupFirePalette();
+            _palette = FireGenerator.SetupFirePalette();
             PropertyChanged += (sender, e) => DistributeTime();
             DistributeTime();
 
-            InitializeOpactiMask();
+            InitializeOpacityMask();
         }
 
         protected override void OnTimerTick(object sender, EventArgs e)
@@ -93,7 +93,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             _fireGenerator.UpdateFire(_toPutOut);
             var bitmapSource = BitmapSource.Create(_fireGenerator.Width, _fireGenerator.Height, FireGenerator.Dpi,
                 FireGenerator.Dpi,
-                PixelFormats.Indexed8, _pallette, _fireGenerator.FireData, _fireGenerator.Width);
+                PixelFormats.Indexed8, _palette, _fireGenerator.FireData, _fireGenerator.Width);
             drawingContext.DrawImage(bitmapSource, new Rect(0, 0, size.Width, size.Height));
         }
 
@@ -135,7 +135,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             _putOutTime = TimeSpan.FromMilliseconds(TimerInterval.TotalMilliseconds * FireGenerator.FireHeight);
         }
 
-        private void InitializeOpactiMask()
+        private void InitializeOpacityMask()
         {
             _visibleStop = new GradientStop(Colors.White, 0);
             _transparentStop = new GradientStop(Colors.Transparent, 0);

@@ -41,7 +41,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                 throw new ArgumentNullException(nameof(slide));
             }
 
-            Initialzie(slide);
+            Initialize(slide);
 
             IsPlayingUnselect = true;
         }
@@ -334,7 +334,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             PlayingCompleted?.Invoke(this, EventArgs.Empty);
         }
 
-        private void Initialzie(Slide slide)
+        private void Initialize(Slide slide)
         {
             Slide = slide;
             _allAnimations =

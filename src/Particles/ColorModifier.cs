@@ -7,10 +7,10 @@ namespace Sytazo.Paint.Animation.Effects.Particles
     /// </summary>
     public class ColorModifier : Modifier
     {
-        public ColorModifier(SolidColorBrush startBrush, SolidColorBrush finaBrush)
+        public ColorModifier(SolidColorBrush startBrush, SolidColorBrush finalBrush)
         {
             _startBrush = startBrush;
-            _finalBrush = finaBrush;
+            _finalBrush = finalBrush;
         }
 
         public override void UpdateParticle(Particle particle, double time)

@@ -58,62 +58,62 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
 			// The timeline runs for twice the set duration. With a Duration of 0.5 s, the scale
 			// grows over 1 s, the fade-in lasts 1/3 s, and the fade-out starts at 2/3 s and lasts
 			// 1/3 s.
-			var oneSecond = Duration.TotalSeconds * 2;
-			var firstScaleX2BeginTimeOffsetSeconds = TimeSpan.FromSeconds(0);
-			var firstScaleInDurationSeconds = TimeSpan.FromSeconds(oneSecond * 2 / 3);
-			var firstScaleOutDurationSeconds = TimeSpan.FromSeconds(oneSecond * 1 / 3);
-			var firstOpacityScaleInAndFadeOutDurationSeconds = TimeSpan.FromSeconds(oneSecond * 1 / 3);
-			var scalingChangesInWhichWh = new DoubleAnimationUsingKeyFrames();
-			var firstScaleXAnimationUsingKeyFrame = new DoubleAnimationUsingKeyFrames();
+			var totalSeconds = Duration.TotalSeconds * 2;
+			var fadeInBeginTime = TimeSpan.FromSeconds(0);
+			var fadeOutBeginTime = TimeSpan.FromSeconds(totalSeconds * 2 / 3);
+			var fadeInDuration = TimeSpan.FromSeconds(totalSeconds * 1 / 3);
+			var fadeOutDuration = TimeSpan.FromSeconds(totalSeconds * 1 / 3);
+			var scaleXAnimation = new DoubleAnimationUsingKeyFrames();
+			var scaleYAnimation = new DoubleAnimationUsingKeyFrames();
 
-			Storyboard.SetTarget(scalingChangesInWhichWh, Owner);
-			Storyboard.SetTargetProperty(scalingChangesInWhichWh,
+			Storyboard.SetTarget(scaleXAnimation, Owner);
+			Storyboard.SetTargetProperty(scaleXAnimation,
 				new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[1].(ScaleTransform.ScaleX)"));
-			Storyboard.SetTarget(firstScaleXAnimationUsingKeyFrame, Owner);
-			Storyboard.SetTargetProperty(firstScaleXAnimationUsingKeyFrame,
+			Storyboard.SetTarget(scaleYAnimation, Owner);
+			Storyboard.SetTargetProperty(scaleYAnimation,
 				new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[1].(ScaleTransform.ScaleY)"));
 
-			var frame0 = new SplineDoubleKeyFrame {KeyTime = KeyTime.FromTimeSpan(TimeSpan.FromSeconds(0)), Value = 0};
-			var frame2 = new SplineDoubleKeyFrame
-				{KeyTime = KeyTime.FromTimeSpan(TimeSpan.FromSeconds(oneSecond)), Value = 3, KeySpline = new KeySpline(0.66, 0.55, 1, 0)};
+			var startFrame = new SplineDoubleKeyFrame {KeyTime = KeyTime.FromTimeSpan(TimeSpan.FromSeconds(0)), Value = 0};
+			var endFrame = new SplineDoubleKeyFrame
+				{KeyTime = KeyTime.FromTimeSpan(TimeSpan.FromSeconds(totalSeconds)), Value = 3, KeySpline = new KeySpline(0.66, 0.55, 1, 0)};
 			// ScaleX and ScaleY share the same key frames, so the element scales evenly from 0 to
 			// 3.
-			scalingChangesInWhichWh.KeyFrames.Add(frame0);
-			firstScaleXAnimationUsingKeyFrame.KeyFrames.Add(frame0);
-			scalingChangesInWhichWh.KeyFrames.Add(frame2);
-			firstScaleXAnimationUsingKeyFrame.KeyFrames.Add(frame2);
+			scaleXAnimation.KeyFrames.Add(startFrame);
+			scaleYAnimation.KeyFrames.Add(startFrame);
+			scaleXAnimation.KeyFrames.Add(endFrame);
+			scaleYAnimation.KeyFrames.Add(endFrame);
 
-			var firstOpacityScaleInAnimationUsingKeyFrame = new DoubleAnimation
+			var fadeInAnimation = new DoubleAnimation
 			{
-				BeginTime = firstScaleX2BeginTimeOffsetSeconds,
-				Duration = firstScaleOutDurationSeconds,
+				BeginTime = fadeInBeginTime,
+				Duration = fadeInDuration,
 				AccelerationRatio = 0.3,
 				DecelerationRatio = 0.7
 			};
-			Storyboard.SetTarget(firstOpacityScaleInAnimationUsingKeyFrame, Owner);
-			Storyboard.SetTargetProperty(firstOpacityScaleInAnimationUsingKeyFrame, new PropertyPath("Opacity"));
-			firstOpacityScaleInAnimationUsingKeyFrame.From = 0;
-			firstOpacityScaleInAnimationUsingKeyFrame.To = 1;
+			Storyboard.SetTarget(fadeInAnimation, Owner);
+			Storyboard.SetTargetProperty(fadeInAnimation, new PropertyPath("Opacity"));
+			fadeInAnimation.From = 0;
+			fadeInAnimation.To = 1;
 
-			var firstOpacityFadeOutScaleInAnimationUsingKeyFrame = new DoubleAnimation
+			var fadeOutAnimation = new DoubleAnimation
 			{
-				BeginTime = firstScaleInDurationSeconds,
-				Duration = firstOpacityScaleInAndFadeOutDurationSeconds,
+				BeginTime = fadeOutBeginTime,
+				Duration = fadeOutDuration,
 				EasingFunction = new PowerEase {EasingMode = EasingMode.EaseIn},
 				AccelerationRatio = 0.7,
 				DecelerationRatio = 0.3
 			};
 			// Both opacity animations target Opacity. They don't overlap, because the fade-in ends
 			// at one third of the timeline and the fade-out begins at two thirds.
-			Storyboard.SetTarget(firstOpacityFadeOutScaleInAnimationUsingKeyFrame, Owner);
-			Storyboard.SetTargetProperty(firstOpacityFadeOutScaleInAnimationUsingKeyFrame, new PropertyPath("Opacity"));
-			firstOpacityFadeOutScaleInAnimationUsingKeyFrame.From = 1;
-			firstOpacityFadeOutScaleInAnimationUsingKeyFrame.To = 0;
+			Storyboard.SetTarget(fadeOutAnimation, Owner);
+			Storyboard.SetTargetProperty(fadeOutAnimation, new PropertyPath("Opacity"));
+			fadeOutAnimation.From = 1;
+			fadeOutAnimation.To = 0;
 			CustomStoryboard.Children.Clear();
-			CustomStoryboard.Children.Add(scalingChangesInWhichWh);
-			CustomStoryboard.Children.Add(firstScaleXAnimationUsingKeyFrame);
-			CustomStoryboard.Children.Add(firstOpacityScaleInAnimationUsingKeyFrame);
-			CustomStoryboard.Children.Add(firstOpacityFadeOutScaleInAnimationUsingKeyFrame);
+			CustomStoryboard.Children.Add(scaleXAnimation);
+			CustomStoryboard.Children.Add(scaleYAnimation);
+			CustomStoryboard.Children.Add(fadeInAnimation);
+			CustomStoryboard.Children.Add(fadeOutAnimation);
 		}
 
 		/// <summary>

@@ -30,7 +30,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
 		/// </summary>
 		protected override void InitializeStoryboard()
 		{
-			if (((FrameworkElement) OwnerElement).Parent is FrameworkElement parent)
+			if (OwnerElement.Parent is FrameworkElement parent)
 			{
 				var transformedBounds = OwnerElement.TransformedBounds();
 

@@ -15,7 +15,7 @@ public class ShakeAnimation : DirectAnimation {
     internal ShakeAnimation() {
     }
 
-    public ShakeAnimation(Sytazo.Paint.Framework.Element owner) : base((UIElement) owner) {
+    public ShakeAnimation(Sytazo.Paint.Framework.Element owner) : base(owner) {
     }
 
     protected override void InitializeStoryboard() {

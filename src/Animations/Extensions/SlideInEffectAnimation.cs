@@ -13,7 +13,7 @@ public class SlideInEffectAnimation : SlideEffectAnimation
     }
 
     /// <inheritdoc />
-    public SlideInEffectAnimation(UIElement onwer) : base(onwer)
+    public SlideInEffectAnimation(UIElement owner) : base(owner)
     {
         Initialize();
     }

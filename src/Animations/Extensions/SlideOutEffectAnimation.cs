@@ -13,7 +13,7 @@ public class SlideOutEffectAnimation : SlideEffectAnimation
     }
 
     /// <inheritdoc />
-    public SlideOutEffectAnimation(UIElement onwer) : base(onwer)
+    public SlideOutEffectAnimation(UIElement owner) : base(owner)
     {
         Initialize();
     }

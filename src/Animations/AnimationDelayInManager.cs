@@ -9,14 +9,14 @@ namespace Sytazo.Paint.Animation.Effects.Animations
     /// given duration, and Completed then makes the owner Visible, unless its own run has
     /// collapsed it.
     /// </summary>
-    internal class AniamtionDelayInManager
+    internal class AnimationDelayInManager
     {
-        private UIElement _ower;
-        ObjectAnimationUsingKeyFrames DelayInAniamtion { get; }
+        private UIElement _owner;
+        ObjectAnimationUsingKeyFrames DelayInAnimation { get; }
 
-        public AniamtionDelayInManager()
+        public AnimationDelayInManager()
         {
-            DelayInAniamtion = new ObjectAnimationUsingKeyFrames()
+            DelayInAnimation = new ObjectAnimationUsingKeyFrames()
             {
                 KeyFrames = new ObjectKeyFrameCollection
                 {
@@ -26,37 +26,37 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                 FillBehavior = FillBehavior.Stop,
             };
 
-            DelayInAniamtion.Completed += DelayInAniamtionOnCompleted;
+            DelayInAnimation.Completed += DelayInAnimationOnCompleted;
         }
 
-        private void DelayInAniamtionOnCompleted(object sender, EventArgs e)
+        private void DelayInAnimationOnCompleted(object sender, EventArgs e)
         {
             OnCompleted();
         }
 
-        public ObjectAnimationUsingKeyFrames GetDelayInAniamtion(UIElement owner, Duration beginTime)
+        public ObjectAnimationUsingKeyFrames GetDelayInAnimation(UIElement owner, Duration beginTime)
         {
             // One instance is reused, so only the owner from the latest call is shown on
             // completion.
-            _ower = owner;
+            _owner = owner;
             SetDelay(beginTime);
-            Storyboard.SetTarget(DelayInAniamtion, owner);
-            Storyboard.SetTargetProperty(DelayInAniamtion, new PropertyPath("Visibility"));
-            return DelayInAniamtion;
+            Storyboard.SetTarget(DelayInAnimation, owner);
+            Storyboard.SetTargetProperty(DelayInAnimation, new PropertyPath("Visibility"));
+            return DelayInAnimation;
         }
 
         public void SetDelay(Duration beginTime)
         {
-            DelayInAniamtion.Duration = beginTime;
+            DelayInAnimation.Duration = beginTime;
         }
 
         public void OnCompleted()
         {
-            // Nothing to show until GetDelayInAniamtion has set an owner. An owner collapsed by its
+            // Nothing to show until GetDelayInAnimation has set an owner. An owner collapsed by its
             // run (a by-paragraph wipe under its part masks) stays so until that run restores it.
-            if (_ower == null || Equals(_ower.ReadLocalValue(UIElement.VisibilityProperty), Visibility.Collapsed)) return;
-            _ower.BeginAnimation(UIElement.VisibilityProperty, null);
-            _ower.Visibility = Visibility.Visible;
+            if (_owner == null || Equals(_owner.ReadLocalValue(UIElement.VisibilityProperty), Visibility.Collapsed)) return;
+            _owner.BeginAnimation(UIElement.VisibilityProperty, null);
+            _owner.Visibility = Visibility.Visible;
         }
     }
 }
