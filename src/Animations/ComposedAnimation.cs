@@ -62,11 +62,11 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             saveInfo.Children = new List<AnimationSaveInfo>();
             foreach (var child in Children)
             {
-                var temp = child.GetSaveInfo();
+                var childSaveInfo = child.GetSaveInfo();
                 // The type key is stored with each child so CreateAnimation can rebuild the right
                 // class on load.
-                temp.Type = child.GetAnimationTypeKey();
-                saveInfo.Children.Add(temp);
+                childSaveInfo.Type = child.GetAnimationTypeKey();
+                saveInfo.Children.Add(childSaveInfo);
             }
 
             return saveInfo;

@@ -209,8 +209,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         {
             // The ToList snapshot is required: GetAnimations(category) is a lazy filter over the
             // collection that RemoveAnimations changes.
-            var animations = element.GetAnimations(category).ToList();
-            element.RemoveAnimations(animations);
+            element.RemoveAnimations(element.GetAnimations(category).ToList());
         }
         #endregion
 
@@ -272,9 +271,9 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             IAnimation[] animations = element.GetAnimations(category).ToArray();
             if (animations.Any())
             {
-                ObservableCollection<IAnimation> animations2 = element.GetAnimations();
+                ObservableCollection<IAnimation> allAnimations = element.GetAnimations();
                 IAnimation oldAnimation = animations.First();
-                int index = animations2.IndexOf(oldAnimation);
+                int index = allAnimations.IndexOf(oldAnimation);
                 if (index < 0)
                 {
                     throw new System.IndexOutOfRangeException();
@@ -284,7 +283,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                 if (animation == null)
                 {
                     // A null animation deletes the current one of this category.
-                    animations2.RemoveAt(index);//null表示删除
+                    allAnimations.RemoveAt(index);//null表示删除
                     return;
                 }
 
@@ -293,7 +292,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                 animation.SetTrigger(oldAnimation.GetTrigger());
                 animation.SetTriggerSource(oldAnimation.GetTriggerSource());
                 animation.SetAnimationType(category);
-                animations2[index] = animation;
+                allAnimations[index] = animation;
                 return;
             }
 

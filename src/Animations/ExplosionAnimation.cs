@@ -30,8 +30,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
             foreach (var emitter in ParticleEngine.Emitters)
             {
-                var particles = emitter.ActiveParticles;
-                foreach (var p in particles)
+                foreach (var p in emitter.ActiveParticles)
                 {
                     _brush.Color = p.ColorBrush.Color;
                     _brush.Opacity = p.Opacity;
@@ -50,7 +49,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         {
             // Lifespan and its tolerance both follow Duration, so particle lifetimes scale with
             // the animation length.
-            var bottomEmitter = new CircleEmitter(50, CircleType.Ring)
+            var ringEmitter = new CircleEmitter(50, CircleType.Ring)
             {
                 MaxParticleCount = 500,
                 LifeSpan = Duration.TotalMilliseconds,
@@ -60,12 +59,12 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                 Size = new Size(3, 3),
                 ColorBrush = _brush,
             };
-            bottomEmitter.Modifiers.Add(new OpacityModifier());
-            bottomEmitter.Modifiers.Add(new ColorModifier(new SolidColorBrush(Colors.Orange), new SolidColorBrush(Colors.Red)));
+            ringEmitter.Modifiers.Add(new OpacityModifier());
+            ringEmitter.Modifiers.Add(new ColorModifier(new SolidColorBrush(Colors.Orange), new SolidColorBrush(Colors.Red)));
             // The engine is rebuilt on every Begin; clearing first keeps repeated runs from
             // stacking emitters.
             ParticleEngine.Emitters.Clear();
-            ParticleEngine.Emitters.Add(bottomEmitter);
+            ParticleEngine.Emitters.Add(ringEmitter);
             ParticleEngine.Initialize();
         }
     }

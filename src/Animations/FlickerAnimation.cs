@@ -17,8 +17,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                 return Magnitude switch
                 {
                     Framework.Animations.AnimationMagnitude.Weak => TimeSpan.FromMilliseconds(OnceWeakMilliseconds),
-                    Framework.Animations.AnimationMagnitude.Strong => TimeSpan.FromMilliseconds(100),
-                    _ => TimeSpan.FromMilliseconds(200),
+                    Framework.Animations.AnimationMagnitude.Strong => TimeSpan.FromMilliseconds(OnceStrongMilliseconds),
+                    _ => TimeSpan.FromMilliseconds(OnceMediumMilliseconds),
                 };
             }
         }
@@ -41,10 +41,10 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                         times = Duration.TotalMilliseconds / OnceWeakMilliseconds / 2;
                         break;
                     case Framework.Animations.AnimationMagnitude.Medium:
-                        times = Duration.TotalMilliseconds / 200 / 2;
+                        times = Duration.TotalMilliseconds / OnceMediumMilliseconds / 2;
                         break;
                     case Framework.Animations.AnimationMagnitude.Strong:
-                        times = Duration.TotalMilliseconds / 100 / 2;
+                        times = Duration.TotalMilliseconds / OnceStrongMilliseconds / 2;
                         break;
                     default:
                         break;

@@ -12,7 +12,7 @@ public class BounceAnimation : MagnitudeAnimation
 {
     private Transform _oldTransform;
 
-    private Point _initialRotationCenter;
+    private Point _scaleCenter;
 
     private double _bounceHeight;
 
@@ -90,8 +90,8 @@ public class BounceAnimation : MagnitudeAnimation
 
         // The scale origin is the bottom centre of the bounds, so the squash stays on the ground
         // line.
-        _initialRotationCenter = Geometry2D.Center(ele.Bounds);
-        _initialRotationCenter.Offset(0, ele.Bounds.Height / 2);
+        _scaleCenter = Geometry2D.Center(ele.Bounds);
+        _scaleCenter.Offset(0, ele.Bounds.Height / 2);
         // Jump height is 1.2 times the element height, so a 100-tall element rises 120.
         _bounceHeight = ele.Bounds.Height * 1.2;
 
@@ -100,7 +100,7 @@ public class BounceAnimation : MagnitudeAnimation
         if (!IsAnimating)
             _oldTransform = Owner.RenderTransform;
 
-        ScaleTransform scaleTransform = new ScaleTransform { CenterX = _initialRotationCenter.X, CenterY = _initialRotationCenter.Y };
+        ScaleTransform scaleTransform = new ScaleTransform { CenterX = _scaleCenter.X, CenterY = _scaleCenter.Y };
         TranslateTransform translateTransform = new TranslateTransform();
 
         TransformGroup group = new TransformGroup();
@@ -111,20 +111,20 @@ public class BounceAnimation : MagnitudeAnimation
         group.Children.Add(translateTransform);
         Owner.RenderTransform = group;
 
-        DoubleAnimationUsingKeyFrames doubleAnimationX = new DoubleAnimationUsingKeyFrames();
+        DoubleAnimationUsingKeyFrames scaleXAnimation = new DoubleAnimationUsingKeyFrames();
 
         // Scale holds 1 until landing at 6/8 of the cycle, squashes to 1.2 wide and 0.8 tall at
         // 7/8, then recovers. At Medium (0.7 s) it lands at 0.525 s.
-        doubleAnimationX.KeyFrames = new DoubleKeyFrameCollection
+        scaleXAnimation.KeyFrames = new DoubleKeyFrameCollection
         {
             new LinearDoubleKeyFrame(1, KeyTime.FromTimeSpan(TimeSpan.FromSeconds(OnceTotalSeconds / 8 * 6))),
             new LinearDoubleKeyFrame(1.2, KeyTime.FromTimeSpan(TimeSpan.FromSeconds(OnceTotalSeconds / 8 * 7))),
             new LinearDoubleKeyFrame(1, KeyTime.FromTimeSpan(TimeSpan.FromSeconds(OnceTotalSeconds))),
         };
 
-        DoubleAnimationUsingKeyFrames doubleAnimationY = new DoubleAnimationUsingKeyFrames();
+        DoubleAnimationUsingKeyFrames scaleYAnimation = new DoubleAnimationUsingKeyFrames();
 
-        doubleAnimationY.KeyFrames = new DoubleKeyFrameCollection
+        scaleYAnimation.KeyFrames = new DoubleKeyFrameCollection
         {
             new LinearDoubleKeyFrame(1, KeyTime.FromTimeSpan(TimeSpan.FromSeconds(OnceTotalSeconds / 8 * 6))),
             new LinearDoubleKeyFrame(0.8, KeyTime.FromTimeSpan(TimeSpan.FromSeconds(OnceTotalSeconds / 8 * 7))),
@@ -144,11 +144,11 @@ public class BounceAnimation : MagnitudeAnimation
 
         doubleAnimationTransY.KeyFrames = keyFrames;
 
-        Storyboard.SetTarget(doubleAnimationX, Owner);
-        Storyboard.SetTargetProperty(doubleAnimationX, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[1].(ScaleTransform.ScaleX)"));
+        Storyboard.SetTarget(scaleXAnimation, Owner);
+        Storyboard.SetTargetProperty(scaleXAnimation, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[1].(ScaleTransform.ScaleX)"));
 
-        Storyboard.SetTarget(doubleAnimationY, Owner);
-        Storyboard.SetTargetProperty(doubleAnimationY, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[1].(ScaleTransform.ScaleY)"));
+        Storyboard.SetTarget(scaleYAnimation, Owner);
+        Storyboard.SetTargetProperty(scaleYAnimation, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[1].(ScaleTransform.ScaleY)"));
 
         Storyboard.SetTarget(doubleAnimationTransY, Owner);
         Storyboard.SetTargetProperty(doubleAnimationTransY, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[2].(TranslateTransform.Y)"));
@@ -159,8 +159,8 @@ public class BounceAnimation : MagnitudeAnimation
         storyboard.RepeatBehavior = new RepeatBehavior(RepeatTimes);
 
         storyboard.Children.Clear();
-        storyboard.Children.Add(doubleAnimationX);
-        storyboard.Children.Add(doubleAnimationY);
+        storyboard.Children.Add(scaleXAnimation);
+        storyboard.Children.Add(scaleYAnimation);
         storyboard.Children.Add(doubleAnimationTransY);
 
         CustomStoryboard.Children.Clear();

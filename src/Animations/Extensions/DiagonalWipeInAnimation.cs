@@ -126,14 +126,14 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
             base.InitializeStoryboard();
         }
 
-        private void InitializePartOpacityMaskStoryboard(AnimationPartialOpacityMaskAdorner opacityMaskAdorner, ElementPartialData partialCollections)
+        private void InitializePartOpacityMaskStoryboard(AnimationPartialOpacityMaskAdorner opacityMaskAdorner, ElementPartialData partialData)
         {
             IList<Rectangle> opacityMasks = opacityMaskAdorner.GetAllPartOpacityMask;
             // Masks run in reverse only when the text's layout direction equals the wipe
             // orientation in one of these four pairs. DiagonalRight, set in Initialize, matches
             // none, so by default masks run in adapter order.
-            if (partialCollections.Direction == LayoutDirection.RTL && Orientation == AnimationOrientation.RTL
-             || (partialCollections.Direction == LayoutDirection.LTR && Orientation == AnimationOrientation.LTR || partialCollections.Direction == LayoutDirection.LBT && Orientation == AnimationOrientation.LBT || partialCollections.Direction == LayoutDirection.RBT && Orientation == AnimationOrientation.RBT))
+            if (partialData.Direction == LayoutDirection.RTL && Orientation == AnimationOrientation.RTL
+             || (partialData.Direction == LayoutDirection.LTR && Orientation == AnimationOrientation.LTR || partialData.Direction == LayoutDirection.LBT && Orientation == AnimationOrientation.LBT || partialData.Direction == LayoutDirection.RBT && Orientation == AnimationOrientation.RBT))
             {
                 opacityMasks = opacityMaskAdorner.GetAllPartOpacityMask.Reverse().ToList();
             }
@@ -146,7 +146,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
                 // 为一个OpacityMask创建偏移量动画
                 GradientStop gradientStop1 = new(Colors.White, 0);
                 GradientStop gradientStop2 = new(Colors.Transparent, 0);
-                LinearGradientBrush linearGradientBrush2 = new()
+                LinearGradientBrush linearGradientBrush = new()
                                                            {
                                                                GradientStops =
                                                                {
@@ -155,8 +155,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
                                                                }
                                                            };
                 // OpacityMask那里创建线性渐变刷子在调用分段动画方法，避免在一个方法里不停地中通过赋值生成新刷子
-                ApplyOrientation(linearGradientBrush2);
-                opacityMask.OpacityMask = linearGradientBrush2;
+                ApplyOrientation(linearGradientBrush);
+                opacityMask.OpacityMask = linearGradientBrush;
                 DoubleAnimation animation1 = new DoubleAnimation
                                              {
                                                  From         = 0,
@@ -201,10 +201,10 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
 
                 Slide?         slide         = Slide.GetSlide(element);
                 AdornerLayer?  adornerLayer  = slide?.GetOuterLayer();
-                IEnumerable<AnimationPartialOpacityMaskAdorner>? animationPartialOpacity = adornerLayer?.GetAdorners(slide!)?.OfType<AnimationPartialOpacityMaskAdorner>();
+                IEnumerable<AnimationPartialOpacityMaskAdorner>? maskAdorners = adornerLayer?.GetAdorners(slide!)?.OfType<AnimationPartialOpacityMaskAdorner>();
                 
                 // 动画完成时移除遮罩
-                animationPartialOpacity?.ForEach(adorner => { adornerLayer!.Remove(adorner); });
+                maskAdorners?.ForEach(adorner => { adornerLayer!.Remove(adorner); });
                 // 恢复自身可见性
                 element.Visibility = _oldVisibility;
             }

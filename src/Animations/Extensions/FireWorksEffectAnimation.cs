@@ -33,9 +33,9 @@ public class FireWorksEffectAnimation : ElementEffectAnimation
         {
             // Pads the bounds out to a centred square twice the longer side. For example, 100×50
             // gives 200, so 50 left and right and 75 top and bottom.
-            double min = Math.Max(ele.Bounds.Width, ele.Bounds.Height) * ScalePadding;
-            double paddingLeft = (min - ele.Bounds.Width) / 2;
-            double paddingTop = (min - ele.Bounds.Height) / 2;
+            double squareSide = Math.Max(ele.Bounds.Width, ele.Bounds.Height) * ScalePadding;
+            double paddingLeft = (squareSide - ele.Bounds.Width) / 2;
+            double paddingTop = (squareSide - ele.Bounds.Height) / 2;
 
             transitionEffect.SetPadding(new EffectPadding { PaddingLeft = paddingLeft, PaddingRight = paddingLeft, PaddingTop = paddingTop, PaddingBottom = paddingTop });
         }

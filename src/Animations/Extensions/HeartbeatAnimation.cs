@@ -40,8 +40,8 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
 		protected TimeSpan OnceHeartbeatDuration => Magnitude switch
 		{
 			AnimationMagnitude.Weak => TimeSpan.FromMilliseconds(OnceWeakMilliseconds),
-			AnimationMagnitude.Powerful => TimeSpan.FromMilliseconds(100),
-			_ => TimeSpan.FromMilliseconds(200)
+			AnimationMagnitude.Powerful => TimeSpan.FromMilliseconds(OnceStrongMilliseconds),
+			_ => TimeSpan.FromMilliseconds(OnceMediumMilliseconds)
 		};
 
 		/// <summary>
@@ -69,10 +69,10 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
 						repeatTimes = Duration.TotalMilliseconds / OnceWeakMilliseconds / 2;
 						break;
 					case AnimationMagnitude.Medium:
-						repeatTimes = Duration.TotalMilliseconds / 200 / 2;
+						repeatTimes = Duration.TotalMilliseconds / OnceMediumMilliseconds / 2;
 						break;
 					case AnimationMagnitude.Powerful:
-						repeatTimes = Duration.TotalMilliseconds / 100 / 2;
+						repeatTimes = Duration.TotalMilliseconds / OnceStrongMilliseconds / 2;
 						break;
 				}
 

@@ -92,17 +92,17 @@ namespace Sytazo.Paint.Animation.Effects.Animations.Extensions
 
             // These ratios must not sum above 1. Time speeds up over the first half and slows over
             // the second.
-            var angleAndScaleStoryboard = new Storyboard()
+            var angleAndTranslateStoryboard = new Storyboard()
             {
                 Duration = Duration,
                 AccelerationRatio = 0.5,
                 DecelerationRatio = 0.5,
                 FillBehavior = FillBehavior.Stop
             };
-            angleAndScaleStoryboard.Children.Add(angle);
-            angleAndScaleStoryboard.Children.Add(y);
+            angleAndTranslateStoryboard.Children.Add(angle);
+            angleAndTranslateStoryboard.Children.Add(y);
             CustomStoryboard.Children.Clear();
-            CustomStoryboard.Children.Add(angleAndScaleStoryboard);
+            CustomStoryboard.Children.Add(angleAndTranslateStoryboard);
         }
 
         protected override void OnCompleted()
