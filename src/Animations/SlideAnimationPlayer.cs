@@ -249,7 +249,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
                     anim.Owner.IsHitTestVisible = true;
                 }
                 _playingIndex--;
-                Slide.AppendUnselect((Element)(object)anim.Owner);
+                Slide.AppendUnselect((Element)anim.Owner);
             }
             return true;
         }
@@ -473,7 +473,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
             animation.Owner.Visibility = Visibility.Visible;
             if (IsPlayingUnselect)
             {
-                Slide.AppendUnselect((Element)(object)animation.Owner);
+                Slide.AppendUnselect((Element)animation.Owner);
             }
             animation.Begin();
         }
@@ -481,9 +481,9 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         private void StopPlayingAnimations()
         {
             // Iterates a copy, because completion handling removes entries from _playingList.
-            foreach (var list in _playingList.SelectMany(list => list).ToArray())
+            foreach (var animation in _playingList.SelectMany(list => list).ToArray())
             {
-                list.Stop();
+                animation.Stop();
             }
             StopPlayingAudio();
         }

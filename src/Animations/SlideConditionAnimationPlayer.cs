@@ -152,7 +152,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
 
             animation.Owner.IsHitTestVisible = false;
             animation.Owner.Visibility = Visibility.Visible;
-            this.Slide.AppendUnselect((Element)(object)animation.Owner);
+            this.Slide.AppendUnselect((Element)animation.Owner);
 
             animation.Begin();
         }

@@ -120,8 +120,7 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         /// </summary>
         private void Initialize(UIElement owner)
         {
-            var uri = Global.MakePackUri("Effects/Animations/Resources/Star.png");
-            _starImage = new BitmapImage(uri);
+            _starImage = new BitmapImage(Global.MakePackUri("Effects/Animations/Resources/Star.png"));
 
             // The image size is the divisor for both scale animations.
             StarSize = new Size(_starImage.Width, _starImage.Height);

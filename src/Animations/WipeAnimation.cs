@@ -60,19 +60,19 @@ namespace Sytazo.Paint.Animation.Effects.Animations
         {
             // Both stops start at offset 0. Open puts white first, so the area behind the moving
             // stops becomes visible. Close puts transparent first, so that area is hidden.
-            var opacity = new GradientStop(Colors.White, 0);
+            var opaque = new GradientStop(Colors.White, 0);
             var transparent = new GradientStop(Colors.Transparent, 0);
 
             var brush = new LinearGradientBrush();
             switch (Effect)
             {
                 case AnimationEffect.Open:
-                    brush.GradientStops.Add(opacity);
+                    brush.GradientStops.Add(opaque);
                     brush.GradientStops.Add(transparent);
                     break;
                 case AnimationEffect.Close:
                     brush.GradientStops.Add(transparent);
-                    brush.GradientStops.Add(opacity);
+                    brush.GradientStops.Add(opaque);
                     break;
             }
 

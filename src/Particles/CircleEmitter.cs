@@ -38,9 +38,9 @@ namespace Sytazo.Paint.Animation.Effects.Particles
                 case CircleType.CentralInward:
                     // Unit vector from the spawn point toward the centre. Each velocity component's
                     // size is multiplied by it, so (2, 2) or (-2, 2) at angle 0 becomes (-2, 0).
-                    var outX = -Math.Cos(angle) * distance;
-                    var outY = -Math.Sin(angle) * distance;
-                    var vector = new Vector(outX, outY);
+                    var inwardX = -Math.Cos(angle) * distance;
+                    var inwardY = -Math.Sin(angle) * distance;
+                    var vector = new Vector(inwardX, inwardY);
                     vector.Normalize();
                     particle.Velocity = new Vector(vector.X * Math.Abs(particle.Velocity.X),
                         vector.Y * Math.Abs(particle.Velocity.Y));

@@ -16,10 +16,10 @@ namespace Sytazo.Paint.Animation.Effects.Particles
         public override void UpdateParticle(Particle particle, double time)
         {
             //把粒子的颜色从开始的颜色一致向后修改 直到最后一种颜色
-            var deltaColor = _startBrush.Color + (_finalBrush.Color - _startBrush.Color) * (float)particle.Age;
+            var color = _startBrush.Color + (_finalBrush.Color - _startBrush.Color) * (float)particle.Age;
             // The new brush has opacity 1, so placing this modifier after an OpacityModifier
             // discards that tick's opacity.
-            particle.ColorBrush = new SolidColorBrush(deltaColor);
+            particle.ColorBrush = new SolidColorBrush(color);
         }
 
         private readonly SolidColorBrush _startBrush;

@@ -187,8 +187,8 @@ namespace Sytazo.Paint.Animation.Effects.Particles
         {
             // Colour arithmetic works per channel, alpha included. The result lies between
             // startColor and endColor by a random fraction in [0, 1).
-            var randomUp = endColor - startColor;
-            return startColor + randomUp * (float) _random.NextDouble();
+            var span = endColor - startColor;
+            return startColor + span * (float) _random.NextDouble();
         }
 
         protected Size Randomize(Size value, Size tolerance)
@@ -212,10 +212,10 @@ namespace Sytazo.Paint.Animation.Effects.Particles
         protected double Randomize(double value, double tolerance)
         {
             // Uniform over [value - tolerance/2, value + tolerance/2). For example, value 10 with
-            // tolerance 4 gives 8 up to 12. The span up always equals tolerance.
+            // tolerance 4 gives 8 up to 12. The span always equals tolerance.
             var min = value - tolerance * 0.5;
-            var up = value + tolerance * 0.5 - min;
-            return min + up * _random.NextDouble();
+            var span = value + tolerance * 0.5 - min;
+            return min + span * _random.NextDouble();
         }
 
         #endregion 随机函数

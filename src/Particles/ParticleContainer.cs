@@ -53,8 +53,8 @@ namespace Sytazo.Paint.Animation.Effects.Particles
             // Seconds since the cycle started, capped at 1, so each engine lives for one second.
             // For example, 400 ms gives 0.4. The difference is read unsigned, so it stays right
             // once TickCount wraps to negative values.
-            var threshold = (uint) (nowTicks - _startTicks) / 1000.0;
-            var time = Math.Min(1.0f, threshold);
+            var elapsedSeconds = (uint) (nowTicks - _startTicks) / 1000.0;
+            var time = Math.Min(1.0f, elapsedSeconds);
             if (time >= 1)
             {
                 // When the cycle ends, a fresh engine replaces the current one and the timer

@@ -36,8 +36,7 @@ namespace Sytazo.Paint.Animation.Effects.Shaders.Transition
         /// </summary>
         public void RegisterTransitions(Assembly assembly)
         {
-            var types = assembly.GetTypes().Where(IsAppropriateTransition);
-            foreach (var type in types) RegisterTransition(type);
+            foreach (var type in assembly.GetTypes().Where(IsAppropriateTransition)) RegisterTransition(type);
         }
 
         /// <summary>
